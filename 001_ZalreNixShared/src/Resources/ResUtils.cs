@@ -112,6 +112,14 @@ namespace ZalreNix.Shared.Resources
                     {
                         return ZalreNix.Shared.Resources.Pages.UserInfoNET.ResourceManager.GetString(key);
                     }
+                case "securenote":
+                    {
+                        return SecureNote.ResourceManager.GetString(key);
+                    }
+                case "securenotenet":
+                    {
+                        return SecureNoteNET.ResourceManager.GetString(key);
+                    }
                 case "classdocument":
                     {
                         return ZalreNix.Shared.Resources.Pages.ClassDocument.ResourceManager.GetString(key);
