@@ -25,7 +25,7 @@ namespace ZalreNix.Client.Pages
 
         byte[] filecontent;
 
-        private Dashboard[] dashboards;
+        private ZalreNix.Shared.Dashboard[] dashboards;
 
         Document doc = new Document();
         List<string> list = new List<string>();
@@ -142,7 +142,7 @@ namespace ZalreNix.Client.Pages
         protected override async Task OnInitializedAsync()
         {
             Console.WriteLine("OnInitializedAsync");
-            var dashboards = await Http.GetFromJsonAsync<Dashboard[]>("Dashboard");
+            var dashboards = await Http.GetFromJsonAsync<ZalreNix.Shared.Dashboard[]>("Dashboard");
             this.dashboards = dashboards;
         }
 

@@ -27,8 +27,8 @@ namespace ZalreNix.Client.Pages
         private HttpClient Http { get; set; }
 
         private ZalreNix.Shared.UserInfo retVal;
-        private Dashboard[] dashboards;
-        Dashboard dash = new Dashboard();
+        private ZalreNix.Shared.Dashboard[] dashboards;
+        ZalreNix.Shared.Dashboard dash = new ZalreNix.Shared.Dashboard();
         private string employerID = "";
         private string subject = "";
         private string message = "";
@@ -79,21 +79,21 @@ namespace ZalreNix.Client.Pages
                         form.AddAttribute(20, "style", "padding: 5px; border: 1px solid white;");
 
                         form.OpenElement(21, "p");
-                        form.OpenComponent<MatSelectValue<Dashboard, string>>(22);
+                        form.OpenComponent<MatSelectValue<ZalreNix.Shared.Dashboard, string>>(22);
                         form.AddAttribute(23, "FullWidth", true);
                         form.AddAttribute(24, "Label", GetValue("SecureNoteEmployerSelect_Label"));
                         form.AddAttribute(25, "Items", dashboards);
                         // The select stores the chosen item's EmployerID in employerID and shows
                         // Employername. The ?. keeps a null entry in dashboards from throwing
                         // while the item is drawn.
-                        form.AddAttribute(26, "ValueSelector", new Func<Dashboard, string>(i => i.EmployerID));
+                        form.AddAttribute(26, "ValueSelector", new Func<ZalreNix.Shared.Dashboard, string>(i => i.EmployerID));
                         form.AddAttribute(27, "Value", employerID);
                         form.AddAttribute(28, "ValueChanged", EventCallback.Factory.Create<string>(this, value => { employerID = value; }));
                         // Each ValueExpression must name the same field as the matching
                         // ValidationMessage For expression, or messages for that field are not
                         // attached to the input.
                         form.AddAttribute(29, "ValueExpression", (Expression<Func<string>>)(() => employerID));
-                        form.AddAttribute(30, "ItemTemplate", (RenderFragment<Dashboard>)(selectval => item =>
+                        form.AddAttribute(30, "ItemTemplate", (RenderFragment<ZalreNix.Shared.Dashboard>)(selectval => item =>
                         {
                             item.OpenElement(31, "span");
                             item.AddContent(32, selectval?.Employername);
@@ -198,7 +198,7 @@ namespace ZalreNix.Client.Pages
         protected override async Task OnInitializedAsync()
         {
             retVal = await Http.GetFromJsonAsync<ZalreNix.Shared.UserInfo>("SecureNote");
-            dashboards = await Http.GetFromJsonAsync<Dashboard[]>("Dashboard");
+            dashboards = await Http.GetFromJsonAsync<ZalreNix.Shared.Dashboard[]>("Dashboard");
             dataIsLoaded = true;
 
             // This re-renders now that the flag is set, so the tabs replace the waiting image.
@@ -219,7 +219,7 @@ namespace ZalreNix.Client.Pages
 
         public async Task SubmitChanges()
         {
-            
+            await Http.PostAsJsonAsync("SecureNote", new { employerID, subject, message });
         }
     }
 }
