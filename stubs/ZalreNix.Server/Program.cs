@@ -5,7 +5,6 @@
 //   notes/<employer>/                   the secure notes sent to an employer
 //   outbox/                             the mails; the mail service is not rebuilt
 // Not rebuilt either: the sign-in service (SignIn.cs stands in for it).
-using System.Text;
 using System.Text.Json;
 using ZalreNix.Shared;
 
@@ -17,12 +16,16 @@ var data = Path.Combine(app.Environment.ContentRootPath, app.Configuration["Data
 var json = new JsonSerializerOptions(JsonSerializerDefaults.Web);
 
 // A page load gets the client, also where a client page and an API call share a path (dashboard,
-// userinfo, SecureNote); the sign-in pages are the server's own
+// owndocs, userinfo, SecureNote), and is not stored, so that the browser fetches the API's answer
+// there; the sign-in pages are the server's own
 app.Use((context, next) =>
 {
     if (HttpMethods.IsGet(context.Request.Method) && context.Request.Headers.Accept.ToString().Contains("text/html")
         && !context.Request.Path.StartsWithSegments("/connect"))
+    {
         context.Request.Path = "/index.html";
+        context.Response.Headers.CacheControl = "no-store";
+    }
     return next();
 });
 app.UseBlazorFrameworkFiles();
@@ -138,7 +141,7 @@ app.MapPost("/api/employerregistermail", async (HttpRequest request) =>
     var outbox = Path.Combine(data, "outbox");
     Directory.CreateDirectory(outbox);
     File.WriteAllText(Path.Combine(outbox, $"{DateTime.Now:yyyyMMdd-HHmmss}-{Guid.NewGuid():N}.txt"),
-        $"To: {mail.ToEmail}\nSubject: {mail.Subject}\n\n{mail.Body}\n", Encoding.UTF8);
+        $"To: {mail.ToEmail}\nSubject: {mail.Subject}\n\n{mail.Body}\n");
     return Results.Ok();
 });
 
