@@ -59,16 +59,17 @@ public class DocumentPageTests : PageTest
 
         var cut = Render<Employerdata>(p => p.Add(page => page.EmployerID, "4711"));
 
-        cut.WaitForAssertion(() => Assert.Equal(new[] { "Zulage", "Bonus", "Abrechnung" }, Descriptions(cut)));
-        Assert.Contains("Dokumente von Muster AG", cut.Markup);
-        cut.FindAll("thead th")[0].Click();
-        Assert.Equal(new[] { "Bonus", "Abrechnung", "Zulage" }, Descriptions(cut));
-        cut.FindAll("thead th")[0].Click();
-        Assert.Equal(new[] { "Zulage", "Abrechnung", "Bonus" }, Descriptions(cut));
-        cut.FindAll("thead th")[2].Click();
-        Assert.Equal(new[] { "Abrechnung", "Bonus", "Zulage" }, Descriptions(cut));
-        cut.FindAll("thead th")[2].Click();
+        cut.WaitForAssertion(() => Assert.Contains("Dokumente von Muster AG", cut.Markup));
         Assert.Equal(new[] { "Zulage", "Bonus", "Abrechnung" }, Descriptions(cut));
+        void SortBy(int column, params string[] expected)
+        {
+            cut.FindAll("thead th")[column].Click();
+            cut.WaitForAssertion(() => Assert.Equal(expected, Descriptions(cut)));
+        }
+        SortBy(0, "Bonus", "Abrechnung", "Zulage");
+        SortBy(0, "Zulage", "Abrechnung", "Bonus");
+        SortBy(2, "Abrechnung", "Bonus", "Zulage");
+        SortBy(2, "Zulage", "Bonus", "Abrechnung");
 
         cut.Find(".mud-table-body tr button").Click();
 
@@ -122,6 +123,24 @@ public class DocumentPageTests : PageTest
         Assert.Contains("%PDF-1.4 Lohn", body);
         var filedata = JsonSerializer.Deserialize<Shared.Filedata>(request.Content.Headers.GetValues("filemodel").Single());
         Assert.Equal(("anna", "payslip", "-"), (filedata.receiverID, filedata.type, filedata.description));
+    }
+
+    [Fact]
+    public void UploadSendsTheDescriptionAsItsUtf8Bytes()
+    {
+        Answer("Dashboard", new[] { new Shared.Dashboard { userinfo = Anna } });
+        var cut = Render<OwnDocsUpload>();
+        cut.WaitForAssertion(() => Assert.Contains(Sent, s => s.Request.RequestUri.AbsolutePath == "/Dashboard"));
+        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("%PDF", "a.pdf", contentType: "application/pdf"));
+        cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("other"));
+
+        cut.Find("input[type=text]:not([readonly])").Change("Grüße");
+        cut.Find("form").Submit();
+
+        cut.WaitForAssertion(() => Assert.Equal("http://localhost/OwnDocs", Nav.Uri));
+        var header = Posted("owndocsuploader").Request.Content.Headers.GetValues("filemodel").Single();
+        var description = JsonSerializer.Deserialize<Shared.Filedata>(header).description;
+        Assert.Equal("Grüße", System.Text.Encoding.UTF8.GetString(System.Text.Encoding.Latin1.GetBytes(description)));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 using Newtonsoft.Json;
 using ZalreNix.Client.Pages;
 using ZalreNix.Client.Shared;
@@ -72,6 +73,18 @@ public class PublicPageTests : PageTest
         Assert.Equal("Vorname: Eva<br>Nachname: Chef &lt;b&gt;<br>Firmennname: Muster AG<br>Stellung: <br>Strasse: Weg 1<br>PLZ: 8000"
             + "<br>Ort: Z&#252;rich<br>Telefon: <br>EMail: eva@example.test", mail.Body);
         Assert.Single(Snackbars);
+    }
+
+    [Fact]
+    public void SignedOutUserOfAnAuthorizedPageIsSentToSignInAndBack()
+    {
+        ComponentFactories.AddStub<Authentication>();
+        Nav.NavigateTo("owndocs");
+
+        Render<ZalreNix.Client.App>();
+
+        Assert.Equal("http://localhost/authentication/login", Nav.Uri);
+        Assert.Equal("http://localhost/owndocs", Nav.History.First().StateFromJson<InteractiveRequestOptions>().ReturnUrl);
     }
 
     [Fact]
