@@ -55,6 +55,9 @@ string[] Folders(params string[] path)
     return Directory.Exists(folder) ? Directory.GetDirectories(folder) : [];
 }
 
+// A document's folder holds its file beside filedata.json
+string FileOf(string folder) => Directory.GetFiles(folder).First(f => Path.GetFileName(f) != "filedata.json");
+
 // The documents that sender sent to receiver, newest first
 List<Document> Documents(string receiver, string sender) => Folders(receiver, sender)
     .Select(folder => (folder, filedata: JsonSerializer.Deserialize<Filedata>(File.ReadAllText(Path.Combine(folder, "filedata.json")), json)))
@@ -64,7 +67,7 @@ List<Document> Documents(string receiver, string sender) => Folders(receiver, se
         created = d.filedata.created,
         type = d.filedata.type,
         description = d.filedata.description,
-        filename = Path.GetFileName(Directory.GetFiles(d.folder).First(f => Path.GetFileName(f) != "filedata.json")),
+        filename = Path.GetFileName(FileOf(d.folder)),
         link = $"filedownload/{sender}/{Path.GetFileName(d.folder)}"
     }).ToList();
 
@@ -108,8 +111,7 @@ api.MapGet("/filedownload/{sender}/{id}", (HttpContext http, string sender, stri
     var folder = Path.Combine(data, "documents", User(http).ID, sender, id);
     if (!Directory.Exists(folder))
         return Results.NotFound();
-    var file = Directory.GetFiles(folder).First(f => Path.GetFileName(f) != "filedata.json");
-    return Results.Text(Convert.ToBase64String(File.ReadAllBytes(file)));
+    return Results.Text(Convert.ToBase64String(File.ReadAllBytes(FileOf(folder))));
 });
 
 // Only a document that the user filed for himself can be deleted
