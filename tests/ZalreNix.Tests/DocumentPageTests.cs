@@ -106,15 +106,22 @@ public class DocumentPageTests : PageTest
         Assert.DoesNotContain(Sent, s => s.Request.Method == HttpMethod.Post);
     }
 
-    [Fact]
-    public void UploadPostsThePdfWithItsFiledataAndReturnsToTheList()
+    /// <summary>The upload page, loaded, with a PDF chosen and a document type selected.</summary>
+    private IRenderedComponent<OwnDocsUpload> UploadPageWith(string content, string file, string type)
     {
         Answer("Dashboard", new[] { new Shared.Dashboard { userinfo = Anna } });
         var cut = Render<OwnDocsUpload>();
         cut.WaitForAssertion(() => Assert.Contains(Sent, s => s.Request.RequestUri.AbsolutePath == "/Dashboard"));
+        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(content, file, contentType: "application/pdf"));
+        cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync(type));
+        return cut;
+    }
 
-        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("%PDF-1.4 Lohn", "lohn.pdf", contentType: "application/pdf"));
-        cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("payslip"));
+    [Fact]
+    public void UploadPostsThePdfWithItsFiledataAndReturnsToTheList()
+    {
+        var cut = UploadPageWith("%PDF-1.4 Lohn", "lohn.pdf", "payslip");
+
         cut.Find("form").Submit();
 
         cut.WaitForAssertion(() => Assert.Equal("http://localhost/OwnDocs", Nav.Uri));
@@ -128,11 +135,7 @@ public class DocumentPageTests : PageTest
     [Fact]
     public void UploadSendsTheDescriptionAsItsUtf8Bytes()
     {
-        Answer("Dashboard", new[] { new Shared.Dashboard { userinfo = Anna } });
-        var cut = Render<OwnDocsUpload>();
-        cut.WaitForAssertion(() => Assert.Contains(Sent, s => s.Request.RequestUri.AbsolutePath == "/Dashboard"));
-        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("%PDF", "a.pdf", contentType: "application/pdf"));
-        cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("other"));
+        var cut = UploadPageWith("%PDF", "a.pdf", "other");
 
         cut.Find("input[type=text]:not([readonly])").Change("Grüße");
         cut.Find("form").Submit();
