@@ -11,6 +11,7 @@ using ZalreNix.Shared;
 var builder = WebApplication.CreateBuilder(args);
 // The client and its libraries are served from their build output, in every environment
 builder.WebHost.UseStaticWebAssets();
+builder.Services.AddCors();
 var app = builder.Build();
 var data = Path.Combine(app.Environment.ContentRootPath, app.Configuration["DataFolder"] ?? "data");
 var json = new JsonSerializerOptions(JsonSerializerDefaults.Web);
@@ -31,6 +32,7 @@ app.Use((context, next) =>
 app.UseBlazorFrameworkFiles();
 app.UseStaticFiles();
 app.UseRouting();
+app.UseCors();
 SignIn.Map(app);
 
 // Every API call below acts for the user of its access token, and refuses without one
