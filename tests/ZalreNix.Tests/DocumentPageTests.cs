@@ -56,8 +56,15 @@ public class DocumentPageTests : PageTest
         Answer("employerdata/4711", new[] { Doc("2026-12-05", "payslip", "Zulage", "c.pdf"), Doc("2026-10-31", "bvg", "Bonus", "b.pdf"), Doc("2026-11-30", "review", "Abrechnung", "a.pdf") });
         Answer("employerdata/dummy/4711", Board("4711", "Muster AG"));
         Answers["filedownload/x/c.pdf"] = "JVBERi0=";
+        var header = Held["employerdata/dummy/4711"] = new TaskCompletionSource();
 
         var cut = Render<Employerdata>(p => p.Add(page => page.EmployerID, "4711"));
+
+        // A render between the documents and the header data (the back button) still waits
+        cut.WaitForAssertion(() => Assert.Contains(Sent, s => s.Request.RequestUri.AbsolutePath == "/employerdata/dummy/4711"));
+        cut.Find("button").Click();
+        Assert.Contains("waiting.gif", cut.Markup);
+        header.SetResult();
 
         cut.WaitForAssertion(() => Assert.Contains("Dokumente von Muster AG", cut.Markup));
         Assert.Equal(new[] { "Zulage", "Bonus", "Abrechnung" }, Descriptions(cut));
@@ -104,12 +111,28 @@ public class DocumentPageTests : PageTest
         Assert.Contains("Ein Dokument muss ausgewählt werden.", cut.Markup);
         Assert.Contains("Der Dokumententyp muss definiert werden.", cut.Markup);
         Assert.DoesNotContain(Sent, s => s.Request.Method == HttpMethod.Post);
+
+        // A PDF that is still being read is no document yet
+        cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync("payslip"));
+        cut.InvokeAsync(() => cut.FindComponent<MatBlazor.MatFileUpload>().Instance.OnChange.InvokeAsync(new[] { new PdfStillRead() }));
+        cut.Find("form").Submit();
+
+        Assert.Contains("Ein Dokument muss ausgewählt werden.", cut.Markup);
+        Assert.DoesNotContain(Sent, s => s.Request.Method == HttpMethod.Post);
+    }
+
+    private class PdfStillRead : MatBlazor.IMatFileUploadEntry
+    {
+        public string Name => "gross.pdf";
+        public string Type => "application/pdf";
+        public Task WriteToStreamAsync(Stream stream) => new TaskCompletionSource().Task;
     }
 
     /// <summary>The upload page, loaded, with a PDF chosen and a document type selected.</summary>
     private IRenderedComponent<OwnDocsUpload> UploadPageWith(string content, string file, string type)
     {
         Answer("Dashboard", new[] { new Shared.Dashboard { userinfo = Anna } });
+        Answers["owndocsuploader"] = "";
         var cut = Render<OwnDocsUpload>();
         cut.WaitForAssertion(() => Assert.Contains(Sent, s => s.Request.RequestUri.AbsolutePath == "/Dashboard"));
         cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(content, file, contentType: "application/pdf"));
@@ -137,13 +160,13 @@ public class DocumentPageTests : PageTest
     {
         var cut = UploadPageWith("%PDF", "a.pdf", "other");
 
-        cut.Find("input[type=text]:not([readonly])").Change("Grüße");
+        cut.Find("input[type=text]:not([readonly])").Change("Grüße + Dank");
         cut.Find("form").Submit();
 
         cut.WaitForAssertion(() => Assert.Equal("http://localhost/OwnDocs", Nav.Uri));
         var header = Posted("owndocsuploader").Request.Content.Headers.GetValues("filemodel").Single();
         var description = JsonSerializer.Deserialize<Shared.Filedata>(header).description;
-        Assert.Equal("Grüße", System.Text.Encoding.UTF8.GetString(System.Text.Encoding.Latin1.GetBytes(description)));
+        Assert.Equal("Grüße + Dank", System.Text.Encoding.UTF8.GetString(System.Text.Encoding.Latin1.GetBytes(description)));
     }
 
     [Fact]

@@ -20,6 +20,9 @@ public abstract class PageTest : BunitContext, IDisposable, IAsyncLifetime
     protected readonly List<(HttpRequestMessage Request, string Body)> Sent = new();
     protected readonly BunitAuthorizationContext Auth;
 
+    /// <summary>Paths whose answer waits until the test completes the task.</summary>
+    protected readonly Dictionary<string, TaskCompletionSource> Held = new();
+
     protected PageTest()
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
@@ -58,7 +61,10 @@ public abstract class PageTest : BunitContext, IDisposable, IAsyncLifetime
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
             test.Sent.Add((request, request.Content == null ? null : await request.Content.ReadAsStringAsync(cancellationToken)));
-            return test.Answers.TryGetValue(request.RequestUri.AbsolutePath.TrimStart('/'), out var answer)
+            var path = request.RequestUri.AbsolutePath.TrimStart('/');
+            if (test.Held.TryGetValue(path, out var held))
+                await held.Task;
+            return test.Answers.TryGetValue(path, out var answer)
                 ? new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(answer) }
                 : new HttpResponseMessage(HttpStatusCode.NotFound);
         }

@@ -152,9 +152,7 @@ namespace ZalreNix.Client.Pages
             builder.AddAttribute(60, "Header", (RenderFragment)(builder2 =>
             {
                 builder2.AddContent(61, GetValue("Header_Process"));
-                // This header shows both the localized resource text and the fixed German text
-                // after it.
-                builder2.AddContent(62, "Prozessablauf Lohnabrechnung");
+                builder2.AddContent(62, GetValue("Header_Process_Payroll"));
             }));
             builder.AddAttribute(63, "Content", (RenderFragment)(builder2 =>
             {

@@ -63,8 +63,8 @@ namespace ZalreNix.Client.Pages
                 builder2.CloseComponent();
             }));
             builder.CloseComponent();
-            // documents is null until the first request in OnInitializedAsync finishes.
-            if (documents == null)
+            // documents and dashboard are null until their requests in OnInitializedAsync finish.
+            if (documents == null || dashboard == null)
             {
                 builder.AddMarkupContent(6, "<p><center><img src=\"images/waiting.gif\"></center></p>");
                 return;
@@ -78,8 +78,6 @@ namespace ZalreNix.Client.Pages
             builder.OpenElement(13, "h3");
             builder.AddContent(14, GetValue("Title"));
             builder.AddContent(15, " ");
-            // dashboard is loaded by a second request after documents, so it is accessed here once
-            // documents is set.
             builder.AddContent(16, dashboard.Employername);
             builder.CloseElement();
             builder.CloseElement();

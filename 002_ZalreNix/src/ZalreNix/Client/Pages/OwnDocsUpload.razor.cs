@@ -66,7 +66,7 @@ namespace ZalreNix.Client.Pages
         private string EnocdeString(string ToEncode)
         {
             byte[] Bytes = Encoding.Default.GetBytes(ToEncode); 
-            return Encoding.UTF7.GetString(Bytes);
+            return Encoding.Latin1.GetString(Bytes);
         }
 
         public async Task UploadFile()
@@ -92,7 +92,8 @@ namespace ZalreNix.Client.Pages
             // instead of as a form field.
             content.Headers.Add("filemodel", Newtonsoft.Json.JsonConvert.SerializeObject(dimo));
             var response = await Http.PostAsync("owndocsuploader",content );
-            // The page returns to the list whatever the response status is.
+            // The page returns to the list only when the upload succeeded.
+            response.EnsureSuccessStatusCode();
             Url.NavigateTo("/OwnDocs", false, false);
         }
 
@@ -113,13 +114,15 @@ namespace ZalreNix.Client.Pages
                 if (file.Type.ToUpper() == "application/pdf".ToUpper())
                 {
                     list.Add("Dateiname: " + file.Name);
-                    doc.filename = file.Name;
                     doc.created = DateTime.Now;
                     using (var fs = new MemoryStream())
                     {
                         await file.WriteToStreamAsync(fs);
                         filecontent= fs.ToArray();
                     }
+                    // The name is set once the content is read, so a submit before that is stopped
+                    // by the required file name.
+                    doc.filename = file.Name;
                 }
             }
         }
