@@ -275,8 +275,7 @@ namespace ZalreNix.Client.Pages
         {
             // The document content is fetched as a string from the link relative to the HttpClient
             // base address.
-            Task<string> string1 = Http.GetStringAsync(singleDoc.link);
-            string res = await string1;
+            string res = await Http.GetStringAsync(singleDoc.link);
             // The fetched text is handed with the filename to FileUtil.SaveAs along with the JS
             // runtime.
             FileUtil.SaveAs(JS, singleDoc.filename, res);
@@ -308,7 +307,7 @@ namespace ZalreNix.Client.Pages
         private string GetValue(string key)
         {
             // nameof gives "Employerdata", which selects the bundle with that name for this page.
-            return ResUtils.GetResourceValue(Url.Uri, (nameof(Employerdata)), key);
+            return ResUtils.GetResourceValue(Url.Uri, nameof(Employerdata), key);
         }
 
         /// <summary>

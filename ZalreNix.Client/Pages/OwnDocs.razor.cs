@@ -42,8 +42,7 @@ namespace ZalreNix.Client.Pages
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            var documents = await Http.GetFromJsonAsync<Document[]>("owndocs");
-            this.documents = documents;
+            documents = await Http.GetFromJsonAsync<Document[]>("owndocs");
             SortData(null);
         }
 
@@ -120,11 +119,10 @@ namespace ZalreNix.Client.Pages
         {
             // The delete address is built from the download link by swapping its path segment, so
             // links must contain "filedownload" for this to reach the delete endpoint.
-            var result = await Http.GetStringAsync(singleDoc.link.Replace("filedownload", "filedelete"));
+            await Http.GetStringAsync(singleDoc.link.Replace("filedownload", "filedelete"));
             // The new list is shown unsorted, and any sort chosen before is not applied again.
             sortedData = default;
-            var documents = await Http.GetFromJsonAsync<Document[]>("owndocs");
-            this.documents = documents;
+            documents = await Http.GetFromJsonAsync<Document[]>("owndocs");
             sortedData = documents;
         }
 

@@ -145,8 +145,7 @@ namespace ZalreNix.Client.Pages
         protected override async Task OnInitializedAsync()
         {
             Console.WriteLine("OnInitializedAsync");
-            var dashboards = await Http.GetFromJsonAsync<ZalreNix.Shared.Dashboard[]>("Dashboard");
-            this.dashboards = dashboards;
+            dashboards = await Http.GetFromJsonAsync<ZalreNix.Shared.Dashboard[]>("Dashboard");
         }
 
         private string GetValue(string key)

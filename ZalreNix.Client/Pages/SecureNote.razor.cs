@@ -64,7 +64,7 @@ namespace ZalreNix.Client.Pages
                     tab.OpenComponent<EditForm>(10);
                     // The form's model is dash, while the inputs bind to this component's own
                     // fields.
-                    tab.AddAttribute(11, "Model", (object)dash);
+                    tab.AddAttribute(11, "Model", dash);
                     tab.AddAttribute(12, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, SubmitChanges));
                     tab.AddAttribute(13, "ChildContent", (RenderFragment<EditContext>)(context => form =>
                     {
