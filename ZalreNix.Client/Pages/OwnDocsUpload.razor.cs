@@ -63,7 +63,7 @@ namespace ZalreNix.Client.Pages
             new ItemType(GetValueClassDocument("TypeDe_contract"),"contract"),
             new ItemType(GetValueClassDocument("TypeDe_timereport"),"timereport")
         };
-        private string EnocdeString(string ToEncode)
+        private string EncodeString(string ToEncode)
         {
             byte[] Bytes = Encoding.Default.GetBytes(ToEncode); 
             return Encoding.Latin1.GetString(Bytes);
@@ -71,26 +71,26 @@ namespace ZalreNix.Client.Pages
 
         public async Task UploadFile()
         {
-            Filedata dimo = new Filedata();
+            Filedata filedata = new Filedata();
             // The receiver is the first dashboard's user, so OnInitializedAsync must have finished
             // and returned at least one entry before a submit.
-            dimo.receiverID = dashboards[0].userinfo.UserID;
+            filedata.receiverID = dashboards[0].userinfo.UserID;
             // An empty description is sent as "-", so the service never receives a blank one.
-            dimo.description = string.IsNullOrEmpty(description)
+            filedata.description = string.IsNullOrEmpty(description)
         ? "-"
         : description;
-            dimo.description = EnocdeString(dimo.description);
+            filedata.description = EncodeString(filedata.description);
             if (createddate != null)
-                dimo.created = (DateTime)createddate;
+                filedata.created = (DateTime)createddate;
             else
-                dimo.created = DateTime.Now;
-            dimo.type = doc.type;
+                filedata.created = DateTime.Now;
+            filedata.type = doc.type;
             var content = new MultipartFormDataContent();
             // filecontent holds only the last PDF chosen, and non-PDF picks never set it.
             content.Add(new ByteArrayContent(filecontent), "\"uploadFile\"", doc.filename);
             // The file metadata travels as JSON in a custom header next to the multipart body
             // instead of as a form field.
-            content.Headers.Add("filemodel", Newtonsoft.Json.JsonConvert.SerializeObject(dimo));
+            content.Headers.Add("filemodel", Newtonsoft.Json.JsonConvert.SerializeObject(filedata));
             var response = await Http.PostAsync("owndocsuploader",content );
             // The page returns to the list only when the upload succeeded.
             response.EnsureSuccessStatusCode();

@@ -26,7 +26,7 @@ namespace ZalreNix.Client.Pages
         [Inject]
         private HttpClient Http { get; set; }
 
-        private ZalreNix.Shared.UserInfo retVal;
+        private ZalreNix.Shared.UserInfo userinfo;
         private ZalreNix.Shared.Dashboard[] dashboards;
         ZalreNix.Shared.Dashboard dash = new ZalreNix.Shared.Dashboard();
         private string employerID = "";
@@ -197,7 +197,7 @@ namespace ZalreNix.Client.Pages
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            retVal = await Http.GetFromJsonAsync<ZalreNix.Shared.UserInfo>("SecureNote");
+            userinfo = await Http.GetFromJsonAsync<ZalreNix.Shared.UserInfo>("SecureNote");
             dashboards = await Http.GetFromJsonAsync<ZalreNix.Shared.Dashboard[]>("Dashboard");
             dataIsLoaded = true;
 
