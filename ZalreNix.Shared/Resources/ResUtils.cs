@@ -8,21 +8,21 @@ namespace ZalreNix.Shared.Resources
     public static class ResUtils
     {
         /// <summary>
-        /// Returns the string for key from the resource file named resoucefile, picking the NET
+        /// Returns the string for key from the resource file named resourcefile, picking the NET
         /// variant by host; uri must not be null, since Contains is called on it.
         /// </summary>
-        public static string GetResourceValue(string uri, string resoucefile, string key)
+        public static string GetResourceValue(string uri, string resourcefile, string key)
         {
             // The host check is case-insensitive; any uri containing zalrenix.net switches to the
             // file with the NET suffix, so each page needs both variants registered below.
             if (uri.Contains("zalrenix.net", StringComparison.OrdinalIgnoreCase))
             {
-                resoucefile += "NET";
+                resourcefile += "NET";
             }
 
             // Matching uses the lowercased name, so "ClassDocument" and "classdocument" reach the
             // same case; a new resource file needs a lowercase case label here.
-            switch (resoucefile.ToLower())
+            switch (resourcefile.ToLower())
             {
                 case "accesscontrol":
                     {
